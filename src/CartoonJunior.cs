@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class CartoonJunior : MonoBehaviour
+{
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CountOfPops : MonoBehaviour
+{
+    public int countOfPop;
+}

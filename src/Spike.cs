@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Spike : MonoBehaviour {
+	
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+}
