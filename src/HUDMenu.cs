@@ -49,6 +49,7 @@ public class HUDMenu : Menu
     private void Update ()
     {
         countOfStars.text = Progress.TotalStars (0).ToString ();
+        ManualUpdateEnergy ();
     }
 
     public void ManualUpdateCoins ()

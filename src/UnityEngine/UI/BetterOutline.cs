@@ -23,7 +23,7 @@ namespace UnityEngine.UI
 
             int originalCount = verts.Count,
                 start = 0,
-                end = verts.Count;
+                end = 0;
 
             // 0.707 is about 1/√2, so a diagonal offset lands as far away as an axis one. For
             // example, effectDistance (1,1) gives (0.707, 0.707), length 1.
