@@ -58,6 +58,7 @@ public static class Scenes
         for (int stage = 1; stage <= 5; stage++) menus.levelsMenus.Add(BuildLevelsMenu(canvas, stage, stage == 1 ? 1 : 2));
         BuildStageMenu((StageMenu)menus.stageMenu);
         BuildWinMenu((WinMenu)menus.winMenu);
+        ((FeedbackMenu)menus.feedbackMenu).minutesBeforeAutoShow = 5;
         ((GameMenu)menus.gameMenu).cookies = Enumerable.Range(1, 5).Select(i => new Sprite { name = "cookie_" + i }).ToList();
         Child<CurrentVersion>(menus.mainMenu.transform, "version").gameObject.AddComponent<Text>();
 
