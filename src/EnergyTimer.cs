@@ -74,6 +74,8 @@ public class EnergyTimer : MonoBehaviour
 					Progress.Energy++;
 				}
 			}
+			startFromTime = startFromTime.AddMinutes((Progress.Energy - GameManager.instance.countOfEnergy + countOfDeltaEnergy) * GameManager.instance.timeToRestoreEnergy);
+			Progress.Time = startFromTime.ToString();
 		}
 	}
 

@@ -43,7 +43,8 @@ public static class Play
 
     public static T Find<T>(string name = null) where T : Component
     {
-        return Engine.Objects().Where(g => name == null || g.name == name).Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
+        return Engine.Objects().Where(g => name == null || g.name == name).OrderBy(g => g.activeInHierarchy ? 0 : 1)
+            .Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
     }
 
     /// <summary>Sets a private field, as the inspector would.</summary>
