@@ -80,7 +80,7 @@ public static class Program
     {
         GameObject target = Engine.Objects().Where(g => g.name == objectName).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
         if (target == null) return "> no object named " + objectName;
-        foreach (Component component in target.GetComponents<MonoBehaviour>().Cast<Component>().Concat(target.GetComponents<Component>()))
+        foreach (Component component in target.GetComponents<Component>())
         {
             MethodInfo m = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));

@@ -47,6 +47,19 @@ public static class Scenes
         GameManager game = new GameObject("GameManager").AddComponent<GameManager>();
         BuildSound();
         BuildSocial();
+        StoreManager store = new GameObject("StoreManager").AddComponent<StoreManager>();
+        AdsManager ads = new GameObject("AdsManager").AddComponent<AdsManager>();
+        new GameObject("TapDaqManager").AddComponent<TapDaqManager>();
+        new GameObject("EnergyTimer").AddComponent<EnergyTimer>();
+        new GameObject("TimerCoins").AddComponent<TimerCoins>();
+        new GameObject("TimerVideo").AddComponent<TimerVideo>();
+        new GameObject("TimerVideoTrick").AddComponent<TimerVideoTrick>();
+        new GameObject("LocalNotification").AddComponent<LocalNotification>();
+        Background background = new GameObject("Background").AddComponent<Background>();
+        background.backgrounds = Enumerable.Range(0, 6).Select(i => Child<Transform>(background.transform, i == 0 ? "bg_menu" : "bg_stage_" + i).gameObject).ToList();
+        background.backgrounds.Skip(1).ToList().ForEach(b => b.SetActive(false));
+        new GameObject("Screenshoter").AddComponent<Screenshoter>();
+
         Transform canvas = new GameObject("Canvas").transform;
 
         MenuManager menus = new GameObject("MenuManager").AddComponent<MenuManager>();
@@ -82,19 +95,8 @@ public static class Scenes
         shutterObject.AddComponent<CanvasGroup>();
         menus.shutter = Fill(shutterObject.AddComponent<Shutter>());
 
-        BuildStore(game, menus, processing);
-        BuildAds(menus, processing, inform);
-        new GameObject("TapDaqManager").AddComponent<TapDaqManager>();
-        new GameObject("EnergyTimer").AddComponent<EnergyTimer>();
-        new GameObject("TimerCoins").AddComponent<TimerCoins>();
-        new GameObject("TimerVideo").AddComponent<TimerVideo>();
-        new GameObject("TimerVideoTrick").AddComponent<TimerVideoTrick>();
-        new GameObject("LocalNotification").AddComponent<LocalNotification>();
-        new GameObject("Screenshoter").AddComponent<Screenshoter>();
-
-        Background background = new GameObject("Background").AddComponent<Background>();
-        background.backgrounds = Enumerable.Range(0, 6).Select(i => Child<Transform>(background.transform, i == 0 ? "bg_menu" : "bg_stage_" + i).gameObject).ToList();
-        background.backgrounds.Skip(1).ToList().ForEach(b => b.SetActive(false));
+        BuildStore(store, game, menus, processing);
+        BuildAds(ads, menus, processing, inform);
     }
 
     static void BuildSound()
@@ -118,9 +120,8 @@ public static class Scenes
         social.achievements = steps.Concat(once).ToArray();
     }
 
-    static void BuildStore(GameManager game, MenuManager menus, Menu processing)
+    static void BuildStore(StoreManager store, GameManager game, MenuManager menus, Menu processing)
     {
-        StoreManager store = new GameObject("StoreManager").AddComponent<StoreManager>();
         var entries = new List<StoreMap.StoreEntry>
         {
             Entry("500", "candies_500", ProductType.Consumable, 0.99f, () => Progress.Coins += game.packOfCoins1),
@@ -146,9 +147,8 @@ public static class Scenes
         return new StoreMap.StoreEntry { name = name, id = id, type = type, price = price, purchaseEvent = Event(grant) };
     }
 
-    static void BuildAds(MenuManager menus, Menu processing, Menu inform)
+    static void BuildAds(AdsManager ads, MenuManager menus, Menu processing, Menu inform)
     {
-        AdsManager ads = new GameObject("AdsManager").AddComponent<AdsManager>();
         WinMenu win = (WinMenu)menus.winMenu;
         ads.next = Event(win.NextLevel);
         ads.restart = Event(win.Restart);

@@ -75,6 +75,17 @@ public static class Level
         return go;
     }
 
+    /// <summary>A new run of the game that starts the level (with its next one registered) from its button.</summary>
+    public static void Begin(int pops = 1, bool cookie = false, Action extras = null, int stage = 1, int level = 1)
+    {
+        Play.Start();
+        Register("Level_" + stage + "_" + level, pops, cookie, extras);
+        Register("Level_" + stage + "_" + (level + 1));
+        Start(stage, level);
+    }
+
+    public static void Tap(string name) { Get<Transform>(name).SendMessage("OnMouseDown"); }
+
     /// <summary>Opens the levels menu of the stage and starts the level with its button, as the player does.</summary>
     public static void Start(int stage, int level)
     {

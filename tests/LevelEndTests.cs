@@ -6,15 +6,12 @@ using Xunit;
 /// <summary>J8 win, J9 lose, J10 pause and J11 energy, in a level started from its button.</summary>
 public class LevelEndTests
 {
-    static void StartLevel(int pops = 1, bool cookie = false, int stage = 1, int level = 1)
+    static void StartLevel(int pops = 1, bool cookie = false, int stage = 1)
     {
-        Play.Start();
-        Level.Register("Level_" + stage + "_" + level, pops, cookie, () => Level.Body<Spike>("Spike", new Vector3(3, 0)));
-        Level.Register("Level_" + stage + "_" + (level + 1));
-        Level.Start(stage, level);
+        Level.Begin(pops, cookie, () => Level.Body<Spike>("Spike", new Vector3(3, 0)), stage);
     }
 
-    static void Tap(string name) { Level.Get<Transform>(name).SendMessage("OnMouseDown"); }
+    static void Tap(string name) { Level.Tap(name); }
 
     static GameMenu Game { get { return (GameMenu)Play.Menus.gameMenu; } }
     static WinMenu Win { get { return (WinMenu)Play.Menus.winMenu; } }

@@ -8,26 +8,11 @@ using Xunit;
 /// <summary>J6-J11: playing a level started from its level button, with taps and contacts as the engine delivers them.</summary>
 public class LevelTests
 {
-    static void StartLevel(int pops = 1, bool cookie = false, System.Action extras = null, int stage = 1, int level = 1)
-    {
-        Play.Start();
-        Level.Register("Level_" + stage + "_" + level, pops, cookie, extras);
-        Level.Register("Level_" + stage + "_" + (level + 1));
-        if (level > 1) Progress.SaveLevel(stage, level - 1, true, new List<int> { 1, 0, 0 }, 0, 0);
-        Level.Start(stage, level);
-    }
+    static void StartLevel(int pops = 1, System.Action extras = null) { Level.Begin(pops, false, extras); }
 
-    static void Tap(string name) { Level.Get<Transform>(name).SendMessage("OnMouseDown"); }
+    static void Tap(string name) { Level.Tap(name); }
 
     static GameMenu Game { get { return (GameMenu)Play.Menus.gameMenu; } }
-    static WinMenu Win { get { return (WinMenu)Play.Menus.winMenu; } }
-
-    /// <summary>Junior lands on Senior and stays at rest; Senior's animation ends the level.</summary>
-    static void LandJuniorOnSenior()
-    {
-        Level.Touch("Junior", "senior");
-        Play.Wait(1f);
-    }
 
     static int Steps(string id)
     {

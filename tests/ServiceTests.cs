@@ -183,7 +183,7 @@ public class ServiceTests
     [Fact]
     public void TweensBlendToTheirEndAfterTheDelayAndCallBack()
     {
-        float f = 0; int i = 0; Vector2 v2 = Vector2.zero; Vector3 v3 = Vector3.zero; Color c = Color.black;
+        float f = 0; int i = 0; Vector2 v2 = Vector2.zero; Vector3 v3 = Vector3.zero; Color c = new Color(0, 0, 0);
         bool done = false;
         Tween[] tweens =
         {
@@ -191,7 +191,7 @@ public class ServiceTests
             new TweenInt(x => i = x, 0, 10, 1),
             new TweenVector2(x => v2 = x, Vector2.zero, new Vector2(4, 8), 1),
             new TweenVector3(x => v3 = x, Vector3.zero, new Vector3(4, 8, 2), 1),
-            new TweenColor(x => c = x, Color.black, Color.white, 1)
+            new TweenColor(x => c = x, new Color(0, 0, 0), Color.white, 1)
         };
         foreach (Tween t in tweens) t.Update(0.55f);
         Assert.Equal(2.4f, f, 3);

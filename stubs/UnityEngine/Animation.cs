@@ -43,7 +43,6 @@ namespace UnityEngine
         int nextEvent;
 
         public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 
         public void SetInteger(string name, int value)
         {

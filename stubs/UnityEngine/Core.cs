@@ -16,7 +16,6 @@ namespace UnityEngine
         public static Vector2 zero { get { return new Vector2(0, 0); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
@@ -28,7 +27,6 @@ namespace UnityEngine
         public float x, y, z;
         public Vector3(float x, float y, float z = 0) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -45,7 +43,6 @@ namespace UnityEngine
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white { get { return new Color(1, 1, 1); } }
         public static Color red { get { return new Color(1, 0, 0); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
         public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
         public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
@@ -76,7 +73,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1f;
-        public static float deltaTime, unscaledDeltaTime, time, unscaledTime, realtimeSinceStartup;
+        public static float deltaTime, unscaledDeltaTime, time, realtimeSinceStartup;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount;
 
@@ -85,7 +82,6 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
-            unscaledTime += dt;
             realtimeSinceStartup += dt;
             frameCount++;
         }
@@ -93,7 +89,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             timeScale = 1f;
-            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0;
+            deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0;
             frameCount = 0;
         }
     }
@@ -198,7 +194,6 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void SetInt(string key, int value) { Values[key] = value; dirty = true; }
         public static void SetString(string key, string value) { Values[key] = value ?? string.Empty; dirty = true; }
         public static void DeleteAll() { Values.Clear(); dirty = true; }

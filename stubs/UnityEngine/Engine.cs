@@ -218,7 +218,7 @@ namespace UnityEngine
             try
             {
                 object result = m.Invoke(target, args);
-                if (result is IEnumerator routine && target is MonoBehaviour mb && m.Name != "GetEnumerator")
+                if (result is IEnumerator routine && target is MonoBehaviour mb)
                     StartCoroutine(mb, routine, m.Name);
                 return result;
             }
@@ -337,7 +337,6 @@ namespace UnityEngine
             copy.active = original.active;
             if (parent != null) copy.transform.SetParent(parent);
             copy.transform.localPosition = original.transform.localPosition;
-            copy.transform.localScale = original.transform.localScale;
             foreach (Component c in original.components.Where(c => !(c is Transform)))
             {
                 Component added = copy.GetComponent(c.GetType()) ?? copy.AddComponent(c.GetType());

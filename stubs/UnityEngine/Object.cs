@@ -105,8 +105,6 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public void SendMessage(string methodName, object value = null)
         {
             if (!activeInHierarchy) return;
@@ -143,7 +141,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
-        public bool CompareTag(string t) { return go.tag == t; }
     }
 
     public class Transform : Component, IEnumerable
@@ -151,7 +148,6 @@ namespace UnityEngine
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
-        public Vector3 localScale = Vector3.one;
 
         public Vector3 position
         {
@@ -161,7 +157,6 @@ namespace UnityEngine
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
         public Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
         public void SetParent(Transform newParent)
@@ -180,8 +175,6 @@ namespace UnityEngine
             else if (was && !go.activeInHierarchy) Engine.Deactivate(go);
         }
 
-        public Transform GetChild(int index) { return children[index]; }
-        public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
         public Vector3 TransformPoint(Vector3 p) { return position + p; }
         public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
@@ -256,8 +249,6 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.owner == this && c.routine == routine); }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.owner == this && c.methodName == methodName); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c == routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(c => c.owner == this); }
 
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
     }

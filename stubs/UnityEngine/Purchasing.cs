@@ -28,7 +28,6 @@ namespace UnityEngine.Purchasing
     public class ProductCollection
     {
         internal readonly List<Product> products = new List<Product>();
-        public Product[] all { get { return products.ToArray(); } }
         public Product WithID(string id) { return products.FirstOrDefault(p => p.definition.id == id); }
     }
 

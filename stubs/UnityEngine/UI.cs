@@ -71,7 +71,6 @@ namespace UnityEngine.UI
     {
         public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue, maxValue = 1f;
         float current;
 
         public float value
@@ -96,7 +95,6 @@ namespace UnityEngine.UI
     public class VertexHelper
     {
         readonly List<UIVertex> stream = new List<UIVertex>();
-        public int currentVertCount { get { return stream.Count; } }
         public void Clear() { stream.Clear(); }
         public void GetUIVertexStream(List<UIVertex> output) { output.Clear(); output.AddRange(stream); }
         public void AddUIVertexTriangleStream(List<UIVertex> verts) { stream.AddRange(verts); }
