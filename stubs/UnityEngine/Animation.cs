@@ -44,9 +44,11 @@ namespace UnityEngine
 
         public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
 
+        bool playable { get { return enabled && gameObject.activeInHierarchy; } }
+
         public void SetInteger(string name, int value)
         {
-            if (!isActiveAndEnabled) return;
+            if (!playable) return;
             if (GetInteger(name) == value) return;
             ints[name] = value;
             Play(Clip(name, value));
@@ -54,7 +56,7 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
-            if (!isActiveAndEnabled) return;
+            if (!playable) return;
             bools[name] = value;
         }
 

@@ -188,13 +188,13 @@ namespace UnityEngine
                 if (mb.live && mb.started) Call(mb, method);
         }
 
-        /// <summary>Sends a message to every script of a game object, as the engine does.</summary>
+        /// <summary>Sends a message to the scripts of every active object, as the engine does with OnApplicationPause.</summary>
         public static void SendToAll(string method, object value)
         {
-            foreach (GameObject go in Objects()) if (go.activeInHierarchy) Send(go, method, value, false);
+            foreach (GameObject go in Objects()) if (go.activeInHierarchy) Send(go, method, value);
         }
 
-        internal static bool Send(GameObject go, string method, object value, bool withValue)
+        internal static bool Send(GameObject go, string method, object value)
         {
             bool received = false;
             foreach (Component c in go.components.ToList())

@@ -85,7 +85,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
+            foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent)))
                 if (GetComponent(require.m_Type) == null) AddComponent(require.m_Type);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
@@ -108,7 +108,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null)
         {
             if (!activeInHierarchy) return;
-            if (!Engine.Send(this, methodName, value, true))
+            if (!Engine.Send(this, methodName, value))
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 

@@ -63,8 +63,8 @@ namespace UnityEngine
         {
             bool trigger = a.isTrigger || b.isTrigger;
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase + "2D";
-            if (a.gameObject.activeInHierarchy) Engine.Send(a.gameObject, message, trigger ? (object)b : new Collision2D { collider = b }, true);
-            if (b.gameObject.activeInHierarchy) Engine.Send(b.gameObject, message, trigger ? (object)a : new Collision2D { collider = a }, true);
+            if (a.gameObject.activeInHierarchy) Engine.Send(a.gameObject, message, trigger ? (object)b : new Collision2D { collider = b });
+            if (b.gameObject.activeInHierarchy) Engine.Send(b.gameObject, message, trigger ? (object)a : new Collision2D { collider = a });
         }
     }
 }
