@@ -70,6 +70,8 @@ public static class Program
                 return Show();
         }
         if (words.Length < 2) return "> unknown command: " + line;
+        Button button;
+        if (Scenes.buttons.TryGetValue(string.Join(" ", words), out button) && !button.interactable) return "> " + words[0] + "." + words[1] + ": its button is not interactable";
         string result = Send(words[0], words[1], arg);
         Engine.Frame();
         return result;

@@ -29,6 +29,9 @@ public static class Scenes
         { "loading", new[] { typeof(Text) } }
     };
 
+    /// <summary>The free-video buttons by the typed call that they send: a click on one that is not interactable does nothing.</summary>
+    public static readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
+
     public static void Register()
     {
         Engine.RegisterScene("Preloader", BuildPreloader);
@@ -84,6 +87,11 @@ public static class Scenes
         foreach (Type type in new[] { typeof(BoostersMenu), typeof(QuitMenu), typeof(DeductEnergyMenu) }) AddMenu(type, canvas);
         for (int tale = 2; tale <= 5; tale++)
             ((UnlockTaleMenu)AddMenu(typeof(UnlockTaleMenu), canvas, "UnlockTaleMenu" + tale)).typeOfMenu = (UnlockTaleMenu.Type)(tale - 1);
+        foreach (Menu menu in Engine.Objects().Select(g => g.GetComponent<Menu>()).Where(m => m != null))
+        {
+            FieldInfo free = menu.GetType().GetField("freeCoins");
+            if (free != null) buttons[menu.name + " BT_Buy " + (menu is EnergyMenu ? "energy_free" : "pack_free")] = ((GameObject)free.GetValue(menu)).GetComponent<Button>();
+        }
 
         SettingsMenu settings = (SettingsMenu)menus.settingsMenu;
         settings.SL_quiality.onValueChanged.AddListener(v => settings.SL_Quality(settings.SL_quiality));
@@ -96,7 +104,7 @@ public static class Scenes
         menus.shutter = Fill(shutterObject.AddComponent<Shutter>());
 
         BuildStore(store, game, menus, processing);
-        BuildAds(ads, menus, processing, inform);
+        BuildAds(ads, game, menus, processing, inform);
     }
 
     static void BuildSound()
@@ -147,8 +155,9 @@ public static class Scenes
         return new StoreMap.StoreEntry { name = name, id = id, type = type, price = price, purchaseEvent = Event(grant) };
     }
 
-    static void BuildAds(AdsManager ads, MenuManager menus, Menu processing, Menu inform)
+    static void BuildAds(AdsManager ads, GameManager game, MenuManager menus, Menu processing, Menu inform)
     {
+        ads.verbose = true;
         WinMenu win = (WinMenu)menus.winMenu;
         ads.next = Event(win.NextLevel);
         ads.restart = Event(win.Restart);
@@ -159,7 +168,10 @@ public static class Scenes
         ads.rewardedItem = new[]
         {
             new AdsGiftMap.AdsGiftEntry { Name = "star", giftEvent = Event(win.GetOneMoreStar) },
-            new AdsGiftMap.AdsGiftEntry { Name = "skip", giftEvent = Event(((GameMenu)menus.gameMenu).ShowAlarmy) }
+            new AdsGiftMap.AdsGiftEntry { Name = "skip", giftEvent = Event(((GameMenu)menus.gameMenu).ShowAlarmy) },
+            new AdsGiftMap.AdsGiftEntry { Name = "candies", giftEvent = Event(() => { Progress.Coins += game.packOfFreeCoins; TimerCoins.instance.SetTimer(); }) },
+            new AdsGiftMap.AdsGiftEntry { Name = "energy", giftEvent = Event(() => { Progress.Energy = game.countOfEnergy; TimerVideo.instance.SetTimer(); }) },
+            new AdsGiftMap.AdsGiftEntry { Name = "ads", giftEvent = Event(() => TimerVideoTrick.instance.SetTimer()) }
         };
     }
 
@@ -215,6 +227,7 @@ public static class Scenes
             for (int level = 1; level <= 15; level++)
             {
                 LevelButton button = Fill(Child<LevelButton>(plate, level.ToString()));
+                foreach (GameObject star in new[] { button.star1, button.star2, button.star3 }) star.transform.SetParent(button.plateStars.transform);
                 button.gameObject.AddComponent<Image>();
                 button.gameObject.AddComponent<Button>();
             }
@@ -230,6 +243,7 @@ public static class Scenes
         for (int i = 0; i < 6; i++)
         {
             Stage stage = Fill(Child<Stage>(menu.stageMenu.transform, "Stage_" + (i + 1)));
+            stage.countOfStars.transform.SetParent(stage.plateStars.transform);
             stage.transform.localPosition = new Vector3(menu.WW * i, 0);
             stage.gameObject.AddComponent<Image>();
             stage.gameObject.AddComponent<Button>();

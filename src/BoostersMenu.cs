@@ -122,6 +122,7 @@ public class BoostersMenu : Menu
 		
 		if (value == "pack_free")
 		{
+			AdsManager.instance.ShowRewardedVideo("candies");
 		}
 		
 		(MenuManager.instance.gameMenu as GameMenu).ManualUpdate();

@@ -22,6 +22,7 @@ public class CreditsMenu : Menu
 	
 	public void BT_Logo()
 	{
+		countLogo++;
 	}
 	
 	public void BT_Close()

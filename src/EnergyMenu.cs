@@ -179,6 +179,7 @@ public class EnergyMenu : Menu
 		
 		if (value == "energy_free")
 		{
+			AdsManager.instance.ShowRewardedVideo("energy");
 		}
 	}
 }

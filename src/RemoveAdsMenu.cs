@@ -59,6 +59,7 @@ public class RemoveAdsMenu : Menu
 		{
 			AnalyticsSystem.Send("buttonAds_WatchVideo", new Dictionary<string, object>{
 				{ "stage",GameManager.instance.currentStage},{"level",GameManager.instance.currentLevel}});
+			AdsManager.instance.ShowRewardedVideo("ads");
 		}
 
 		if(value == "no_ads")

@@ -101,6 +101,7 @@ public class ShopMenu : Menu
 		{
 			AnalyticsSystem.Send("coins_WatchVideo", new Dictionary<string, object>{
 				{ "stage",GameManager.instance.currentStage},{"level",GameManager.instance.currentLevel}});
+			AdsManager.instance.ShowRewardedVideo("candies");
 		}
 
 		if(value == "no_ads")

@@ -141,6 +141,7 @@ public class UnlockTaleMenu : Menu
         if (value == "pack_free")
         {
             GameManager.instance.SoundClick();
+            AdsManager.instance.ShowRewardedVideo("candies");
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Google Play Games: Activate makes it the active Social platform; a local player
-// signs in; achievement progress and steps are kept per id; the UIs are logged.
+// signs in; achievement progress and steps are kept per id and logged; the UIs are logged.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -29,6 +29,7 @@ namespace GooglePlayGames
         {
             if (!achievements.ContainsKey(achievementID)) achievements[achievementID] = new PlayGamesAchievement { id = achievementID };
             ((PlayGamesAchievement)achievements[achievementID]).currentSteps += steps;
+            Debug.Log("Play Games: achievement '" + achievementID + "' at " + ((PlayGamesAchievement)achievements[achievementID]).currentSteps + " steps");
             if (callback != null) callback(true);
         }
     }

@@ -1,6 +1,8 @@
 // Stand-in for the Heyzap ads SDK: no ad network is reached. Fetch makes an ad available; Show
 // tells the display listener "show" (and for a rewarded video "incentivized_result_complete"),
-// then "hide", and uses the ad up. There is no server, so the remote data is "{}".
+// then "hide". An interstitial is used up; a rewarded video stays available, as the network readies
+// the next one. The remote data is the HEYZAP_REMOTE_DATA environment variable, "{}" when unset.
+using System;
 using UnityEngine;
 
 namespace Heyzap
@@ -13,7 +15,7 @@ namespace Heyzap
         public static void SetNetworkCallbackListener(NetworkCallbackListener listener) { networkListener = listener; }
         public static void Start(string publisherId, int options) { Debug.Log("Heyzap: started"); }
         public static void ShowMediationTestSuite() { Debug.Log("Heyzap: mediation test suite"); }
-        public static string GetRemoteData() { return "{}"; }
+        public static string GetRemoteData() { return Environment.GetEnvironmentVariable("HEYZAP_REMOTE_DATA") ?? "{}"; }
     }
 
     public static class HZInterstitialAd
@@ -51,7 +53,6 @@ namespace Heyzap
         public static void Show()
         {
             if (!Fetched) return;
-            Fetched = false;
             Debug.Log("Heyzap: rewarded video shown");
             if (listener == null) return;
             listener("show", "default");

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Threading;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.Events;
@@ -29,14 +31,25 @@ public class EconomyTests
         Assert.False(Play.OnScreen(Named("ProcessingMenu")));
         Assert.Equal(0, Progress.Coins);
 
-        TimerCoins.instance.SetTimer();
-        Play.Wait(0.1f);
-        Assert.StartsWith("00:29:", shop.Bt4_text.text);
-        Assert.False(shop.freeCoins.GetComponent<Button>().interactable);
         Progress.Ads = 1;
         shop.ManualUpdate();
         Assert.Equal("Accured", shop.Bt3_text.text);
         Assert.False(shop.buttonAds.GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void FreeCandiesComeWithAVideoOncePerCountdown()
+    {
+        Play.Start();
+        ShopMenu shop = (ShopMenu)Play.Menus.shopMenu;
+        shop.Show();
+        Play.Wait(0.1f);
+        Program.Execute("ShopMenu BT_Buy pack_free");
+        Assert.True(Play.Logged("Heyzap: rewarded video shown"));
+        Assert.Equal(50, Progress.Coins);
+        Assert.StartsWith("00:29:", shop.Bt4_text.text);
+        Program.Execute("ShopMenu BT_Buy pack_free");
+        Assert.Equal(50, Progress.Coins);
     }
 
     [Fact]
@@ -95,7 +108,7 @@ public class EconomyTests
         menu.Show();
         Assert.Equal("Watch Video to keep ads for 30 minutes", menu.Value2_Description_text.text);
         Assert.True(Play.Logged("Analytics: buttonAds_Clicked"));
-        TimerVideoTrick.instance.SetTimer();
+        menu.BT_Buy("pack_free");
         Play.Wait(0.1f);
         Assert.StartsWith("00:29:", menu.Bt2_text.text);
         menu.BT_Close();
@@ -172,45 +185,40 @@ public class EconomyTests
         ads.ShowBanner();
         Assert.False(Play.Logged("Heyzap: banner shown"));
         Assert.Equal(1, Play.Log.Count(l => l == "Tapdaq: interstitial 'bootup' shown"));
-    }
-
-    [Fact]
-    public void InDelayModeAnInterstitialWaitsForTheDelay()
-    {
-        Play.Start();
-        AdsManager ads = AdsManager.instance;
-        ads.typeDelay = AdsManager.TypeDelay.Delay;
-        ads.next = new UnityEvent();
-        ads.ShowInterstitial("next");
-        ads.ShowInterstitial("next");
-        Assert.Equal(1, Play.Log.Count(l => l == "Heyzap: interstitial shown"));
         Play.Wait(5f);
         Assert.True(Play.Logged("Remoteconfig Response:{}"));
     }
 
     [Fact]
-    public void ARewardedVideoGivesTheGiftAskedForOnceThenTellsThereIsNone()
+    public void RemoteDataSwitchesInterstitialsToTheDelayRule()
+    {
+        Environment.SetEnvironmentVariable("HEYZAP_REMOTE_DATA", "{\"typeOfDelay\":\"delay\",\"count\":2,\"time\":1}");
+        try
+        {
+            Play.Start();
+            Play.Wait(5f);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("HEYZAP_REMOTE_DATA", null);
+        }
+        AdsManager ads = AdsManager.instance;
+        ads.next = new UnityEvent();
+        ads.ShowInterstitial("next");
+        ads.ShowInterstitial("next");
+        Assert.Equal(1, Play.Log.Count(l => l == "Heyzap: interstitial shown"));
+        Thread.Sleep(1100);
+        ads.ShowInterstitial("next");
+        Assert.Equal(2, Play.Log.Count(l => l == "Heyzap: interstitial shown"));
+    }
+
+    [Fact]
+    public void AFakeRewardedVideoGivesTheGiftWithoutAVideo()
     {
         Play.Start();
-        AdsManager ads = AdsManager.instance;
-        string given = null;
-        ads.rewardedItem = new[]
-        {
-            new AdsGiftMap.AdsGiftEntry { Name = "star", giftEvent = new UnityEvent() },
-            new AdsGiftMap.AdsGiftEntry { Name = "skip", giftEvent = new UnityEvent() }
-        };
-        ads.rewardedItem[0].giftEvent.AddListener(() => given = "star");
-        ads.rewardedItem[1].giftEvent.AddListener(() => given = "skip");
-        ads.ShowRewardedVideo("skip");
-        Assert.Equal("skip", given);
-        Assert.False(Play.OnScreen(Play.Find<Menu>("InformMenu")));
-
-        ads.ShowRewardedVideo("star");
-        Assert.Equal("skip", given);
-        Assert.True(Play.OnScreen(Play.Find<Menu>("InformMenu")));
-
-        ads.isFake = true;
-        ads.ShowRewardedVideo("star");
-        Assert.Equal("star", given);
+        AdsManager.instance.isFake = true;
+        AdsManager.instance.ShowRewardedVideo("candies");
+        Assert.Equal(50, Progress.Coins);
+        Assert.False(Play.Logged("Heyzap: rewarded video shown"));
     }
 }

@@ -102,15 +102,21 @@ public class LevelEndTests
     }
 
     [Fact]
-    public void OneMoreStarComesWithARewardedVideo()
+    public void OneMoreStarComesWithARewardedVideoOnEveryLevel()
     {
         StartLevel(pops: 0, stage: 2);
-        Tap("Monster");
-        Land();
-        Assert.True(Win.oneMoreStar.activeSelf);
-        Win.BT_OneMoreStar();
-        Assert.Equal(2, Win.countOfStars);
-        Assert.Equal(1, Progress.LoadLevel(2, 1, "star2"));
+        Level.Register("Level_2_2", pops: 0);
+        for (int level = 1; level <= 2; level++)
+        {
+            if (level == 2) Win.BT_Next();
+            Play.Wait(1f);
+            Tap("Monster");
+            Land();
+            Assert.True(Win.oneMoreStar.activeSelf);
+            Win.BT_OneMoreStar();
+            Assert.Equal(2, Win.countOfStars);
+            Assert.Equal(1, Progress.LoadLevel(2, level, "star2"));
+        }
         Assert.Equal(1, Win.star2.GetInteger("state"));
 
         Win.BT_RemoveAds();
@@ -200,6 +206,21 @@ public class LevelEndTests
         Play.Wait(0.5f);
         Assert.False(Play.OnScreen(energy));
         Assert.Equal("5/5", hud.countOfEnergy.text);
+    }
+
+    [Fact]
+    public void AVideoRefillsEnergyForFreeOncePerCountdown()
+    {
+        Play.Start();
+        GameManager.instance.DeductEnergy();
+        ((HUDMenu)Play.Menus.HUDMenu).BT_AddEnergy();
+        Play.Wait(0.1f);
+        Program.Execute("EnergyMenu BT_Buy energy_free");
+        Assert.Equal(5, Progress.Energy);
+        Assert.StartsWith("00:29:", ((EnergyMenu)Play.Menus.energyMenu).Bt2_text.text);
+        GameManager.instance.DeductEnergy();
+        Program.Execute("EnergyMenu BT_Buy energy_free");
+        Assert.Equal(4, Progress.Energy);
     }
 
     [Fact]

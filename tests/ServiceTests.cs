@@ -72,7 +72,12 @@ public class ServiceTests
     {
         Play.Start();
         SettingsMenu settings = (SettingsMenu)Play.Menus.settingsMenu;
-        settings.Show();
+        CreditsMenu credits = (CreditsMenu)Play.Menus.creditsMenu;
+        credits.Show();
+        for (int i = 0; i < 8; i++) credits.BT_Logo();
+        credits.BT_Close();
+        Play.Wait(0.5f);
+        Assert.True(Play.OnScreen(settings));
         settings.SL_quiality.value = 4;
         settings.SL_currentFPS.value = 30;
         settings.SL_sizeOfScreen.value = 50;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms, with a local default platform
-// that signs a local user in and keeps reported achievements.
+// that signs a local user in and keeps and logs reported achievements.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,6 +60,7 @@ namespace UnityEngine.SocialPlatforms
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             Entry(achievementID).percentCompleted = Math.Max(Entry(achievementID).percentCompleted, progress);
+            Debug.Log("Social: achievement '" + achievementID + "' at " + progress + "%");
             if (callback != null) callback(true);
         }
 
