@@ -203,16 +203,14 @@ public class AdsManager : MonoBehaviour
 
             if (typeDelay == TypeDelay.Count)
             {
-                if (adsCount == 0)
+                if (countOfAttempts >= adsCount)
                 {
                     _ShowInterstitialAd();
-                    adsCount = 5;
+                    countOfAttempts = 0;
                 }
                 else
                 {
-                    adsCount--;
-                    if (adsCount < 0)
-                        adsCount = 0;
+                    countOfAttempts++;
 
                     DoNext();
                 }
@@ -303,7 +301,7 @@ public class AdsManager : MonoBehaviour
 
         UnPause();
 
-        int j = 0;
+        int j = -1;
         for (int i = 0; i < rewardedItem.Length; i++)
         {
             if (currentGift == rewardedItem[i].Name)
@@ -312,9 +310,10 @@ public class AdsManager : MonoBehaviour
                 break;
             }
         }
-        rewardedItem[j].giftEvent.Invoke();
+        if (j >= 0)
+            rewardedItem[j].giftEvent.Invoke();
 
-        adsCount++;
+        countOfAttempts--;
         //Set up timer to show next ads.
         ResetTimer();
     }

@@ -7,6 +7,6 @@ public class Attachment : MonoBehaviour
     public void AddAttachementOnScene()
     {
         GameObject attachementObject = Instantiate(attachement) as GameObject;
-        attachementObject.transform.position = this.gameObject.transform.localPosition;
+        attachementObject.transform.position = this.gameObject.transform.position;
     }
 }

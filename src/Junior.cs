@@ -139,7 +139,7 @@ public class Junior : MonoBehaviour {
 			rb.isKinematic = false;
 			animator.SetInteger ("state", 0);
 			GameObject fx = Instantiate (burstWings_fx);
-			fx.transform.position = gameObject.transform.localPosition;
+			fx.transform.position = gameObject.transform.position;
 			Destroy (fx, 2);
 
 			if(Universe.instance != null)

@@ -113,7 +113,7 @@ public class SoundManager : MonoBehaviour
         AudioClip snd = GetClip(music);
         if (snd != null)
         {
-            musicAudioOut.loop = true;
+            musicAudioOut.loop = loop;
             musicAudioOut.clip = snd;
             musicAudioOut.Play();
         }
@@ -165,9 +165,9 @@ public class SoundManager : MonoBehaviour
     public void Pause(bool value)
     {
 
-        // Sources are not paused here, only flagged. CheckStopedSounds calls Pause or UnPause on
-        // the next Update. Only sources playing now are flagged, so finished ones are still
-        // collected.
+        // Sources are not paused here, only flagged; CheckStopedSounds calls Pause on the next
+        // Update. A paused source no longer plays, so resuming unpauses it here. Only sources
+        // playing now are flagged, so finished ones are still collected.
         if (value)
         {
             musicAudioOut.Pause();
@@ -195,6 +195,7 @@ public class SoundManager : MonoBehaviour
                 if (go.GetComponent<SoundCell>().pause)
                 {
                     go.GetComponent<SoundCell>().pause = false;
+                    go.GetComponent<AudioSource>().UnPause();
                 }
             }
 
@@ -203,6 +204,7 @@ public class SoundManager : MonoBehaviour
                 if (go.GetComponent<SoundCell>().pause)
                 {
                     go.GetComponent<SoundCell>().pause = false;
+                    go.GetComponent<AudioSource>().UnPause();
                 }
             }
         }
@@ -229,7 +231,8 @@ public class SoundManager : MonoBehaviour
 
     void CheckStopedSounds(List<GameObject> soundClips)
     {
-        
+        // An unparented effect goes with the scene it was made in when that scene unloads.
+        soundClips.RemoveAll(snd => snd == null);
         foreach (GameObject snd in soundClips)
         {
            

@@ -446,7 +446,7 @@ public class StageMenu : Menu
 
 	void On_Swipe(Gesture gesture)
 	{
-		if(canSwipeManual)
+		if(canSwipe && canSwipeManual)
 		{
 			
 			//delta

@@ -192,7 +192,28 @@ public class EconomyTests
     [Fact]
     public void RemoteDataSwitchesInterstitialsToTheDelayRule()
     {
-        Environment.SetEnvironmentVariable("HEYZAP_REMOTE_DATA", "{\"typeOfDelay\":\"delay\",\"count\":2,\"time\":1}");
+        AdsManager ads = StartWithRemoteData("{\"typeOfDelay\":\"delay\",\"count\":2,\"time\":1}");
+        ads.next = new UnityEvent();
+        ads.ShowInterstitial("next");
+        ads.ShowInterstitial("next");
+        Assert.Equal(1, Play.Log.Count(l => l == "Heyzap: interstitial shown"));
+        Thread.Sleep(1100);
+        ads.ShowInterstitial("next");
+        Assert.Equal(2, Play.Log.Count(l => l == "Heyzap: interstitial shown"));
+    }
+
+    [Fact]
+    public void RemoteCountSetsHowOftenInterstitialsCome()
+    {
+        AdsManager ads = StartWithRemoteData("{\"typeOfDelay\":\"count\",\"count\":2,\"time\":30}");
+        ads.next = new UnityEvent();
+        for (int i = 0; i < 6; i++) ads.ShowInterstitial("next");
+        Assert.Equal(2, Play.Log.Count(l => l == "Heyzap: interstitial shown"));
+    }
+
+    static AdsManager StartWithRemoteData(string json)
+    {
+        Environment.SetEnvironmentVariable("HEYZAP_REMOTE_DATA", json);
         try
         {
             Play.Start();
@@ -202,14 +223,7 @@ public class EconomyTests
         {
             Environment.SetEnvironmentVariable("HEYZAP_REMOTE_DATA", null);
         }
-        AdsManager ads = AdsManager.instance;
-        ads.next = new UnityEvent();
-        ads.ShowInterstitial("next");
-        ads.ShowInterstitial("next");
-        Assert.Equal(1, Play.Log.Count(l => l == "Heyzap: interstitial shown"));
-        Thread.Sleep(1100);
-        ads.ShowInterstitial("next");
-        Assert.Equal(2, Play.Log.Count(l => l == "Heyzap: interstitial shown"));
+        return AdsManager.instance;
     }
 
     [Fact]

@@ -152,7 +152,7 @@ public class LevelEndTests
     [Fact]
     public void PauseResumesAndChargesEnergyOnlyAfterATap()
     {
-        StartLevel();
+        Level.Begin(extras: () => new GameObject("Portal").AddComponent<Portal>());
         int energy = Progress.Energy;
         Game.BT_Pause();
         PauseMenu pause = (PauseMenu)Play.Menus.pauseMenu;
@@ -164,6 +164,8 @@ public class LevelEndTests
         Assert.False(Play.OnScreen(pause));
         Assert.True(Play.OnScreen(Game));
         Assert.Equal(1f, Time.timeScale);
+        AudioSource portalLoop = Level.Get<AudioSource>("sound_portal_loop");
+        Assert.True(portalLoop != null && portalLoop.isPlaying);
 
         Game.BT_Pause();
         pause.BT_Exit();
