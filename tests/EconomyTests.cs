@@ -9,7 +9,7 @@ using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J12-J17 shop, boosters, tales, ads menus and store; J23 social; J24 ads.</summary>
+/// <summary>Shop, boosters, tales, ads menus and store; social; ads.</summary>
 public class EconomyTests
 {
     static Menu Named(string name) { return Play.Find<Menu>(name); }

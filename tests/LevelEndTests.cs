@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J8 win, J9 lose, J10 pause and J11 energy, in a level started from its button.</summary>
+/// <summary>Win, lose, pause and energy, in a level started from its button.</summary>
 public class LevelEndTests
 {
     static void StartLevel(int pops = 1, bool cookie = false, int stage = 1)

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
 
-/// <summary>J6-J11: playing a level started from its level button, with taps and contacts as the engine delivers them.</summary>
+/// <summary>Playing a level started from its level button, with taps and contacts as the engine delivers them.</summary>
 public class LevelTests
 {
     static void StartLevel(int pops = 1, System.Action extras = null) { Level.Begin(pops, false, extras); }

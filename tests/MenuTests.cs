@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J3 stage menu, J4 levels menu, J5 cartoon.</summary>
+/// <summary>Stage menu, levels menu, cartoon.</summary>
 public class MenuTests
 {
     static StageMenu OpenStageMenu()

@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J18-J22 settings, sound, feedback, notifications; J25-J28 screenshot, tweens, text effects, preloader.</summary>
+/// <summary>Settings, sound, feedback, notifications; screenshot, tweens, text effects, preloader.</summary>
 public class ServiceTests
 {
     static float Mixer(string name)

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1 start and J2 main menu, through the player's own scenes.</summary>
+/// <summary>Start and main menu, through the player's own scenes.</summary>
 public class StartTests
 {
     [Fact]
