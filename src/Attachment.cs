@@ -6,7 +6,7 @@ public class Attachment : MonoBehaviour
 
     public void AddAttachementOnScene()
     {
-        GameObject attachementObject = Instantiate(attachement) as GameObject;
+        GameObject attachementObject = Instantiate(attachement);
         attachementObject.transform.position = this.gameObject.transform.position;
     }
 }

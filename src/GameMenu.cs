@@ -81,10 +81,10 @@ public class GameMenu : Menu
 				
 				Progress.Alarmy--;
 				
-				Senior senior = FindObjectOfType(typeof(Senior)) as Senior;
+				Senior senior = FindObjectOfType<Senior>();
 				cm = GameObject.FindGameObjectWithTag("MainCamera");
 				
-				Jenny jenny = FindObjectOfType(typeof(Jenny)) as Jenny;
+				Jenny jenny = FindObjectOfType<Jenny>();
 				
 				if (senior.isHat)
 				{

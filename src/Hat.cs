@@ -12,7 +12,7 @@ public class Hat : MonoBehaviour
     public void Destroy ()
     {
         this.gameObject.SetActive(false);
-        GameObject hatfx = Instantiate(hat_destroing_fx) as GameObject;
+        GameObject hatfx = Instantiate(hat_destroing_fx);
         hatfx.transform.position = this.gameObject.transform.position;
         Destroy(hatfx, 1);
     }

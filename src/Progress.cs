@@ -494,7 +494,7 @@ public class Progress {
         {
 
             // Tale i is kept at array index i-1.
-            tales.SetValue(GetTale(i), i - 1);
+            tales[i - 1] = GetTale(i);
         }
 
 
@@ -505,7 +505,7 @@ public class Progress {
 
         for (int i = 1; i <= 5; i++)
         {
-            if ((bool)tales.GetValue(i - 1))
+            if (tales[i - 1])
             {
 
                 SetTale(i);

@@ -351,7 +351,7 @@ public class WinMenu : Menu
 
     void DoEffect(GameObject s)
     {
-        GameObject fx = Instantiate(burst_fx) as GameObject;
+        GameObject fx = Instantiate(burst_fx);
         fx.transform.position = s.transform.position;
         fxs.Add(fx);
         Destroy(fx, 2f);

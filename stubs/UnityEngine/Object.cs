@@ -44,7 +44,6 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
-        public static Object FindObjectOfType(Type type) { return Engine.FindObjects(type).FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindObjects(typeof(T)).Cast<T>().ToArray(); }
     }
 
