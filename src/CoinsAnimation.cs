@@ -31,7 +31,6 @@ public class CoinsAnimation : MonoBehaviour
 	public void Reset()
 	{
 		float d = 0f;
-		float t = time;
 		
 		for (int i = 0; i < coins.Count; i ++)
 		{
@@ -45,7 +44,7 @@ public class CoinsAnimation : MonoBehaviour
 				d = d + 0.03f;
 				coins[i].GetComponent<Coin>().delay = d;
 				
-				coins[i].GetComponent<Coin>().time = t;
+				coins[i].GetComponent<Coin>().time = time;
 				
 				coins[i].GetComponent<Coin>().moveToObject = moveToObject;
 				

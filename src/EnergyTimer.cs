@@ -107,8 +107,7 @@ public class EnergyTimer : MonoBehaviour
 	{
 		get 
 		{
-			string currentTimerString = currentTimer.Minutes.ToString("D2") + ":" + currentTimer.Seconds.ToString("D2");
-			return currentTimerString;
+			return currentTimer.Minutes.ToString("D2") + ":" + currentTimer.Seconds.ToString("D2");
 		}
 	}
 	

@@ -73,10 +73,9 @@ public class FeedbackMenu : Menu
 	
 	public void BT_Never()
 	{
-		string name = "rateMenu_Never";
 		Dictionary<string, object> values = new Dictionary<string, object>();
 		values.Add("stage", GameManager.instance.currentStage);
-		AnalyticsSystem.Send(name, values);
+		AnalyticsSystem.Send("rateMenu_Never", values);
 		
 		GameManager.instance.SoundClick();
 		ani.SetInteger("state", 1);
@@ -93,11 +92,10 @@ public class FeedbackMenu : Menu
 	
 	public void BT_Ok()
 	{
-		string name = "rateMenu_Ok";
 		Dictionary<string, object> values = new Dictionary<string, object>();
 		values.Add("stage", GameManager.instance.currentStage);
 		values.Add("level", GameManager.instance.currentLevel);
-		AnalyticsSystem.Send(name, values);
+		AnalyticsSystem.Send("rateMenu_Ok", values);
 		
 		Application.OpenURL("market://details?id=com.example.monsterlandfairytails");
 		goToRateIt = true;
@@ -147,11 +145,10 @@ public class FeedbackMenu : Menu
 	public void BT_Close()
 	{
 		goToRateIt = false;
-		string name = "rateMenu_Cancel";
 		Dictionary<string, object> values = new Dictionary<string, object>();
 		values.Add("stage", GameManager.instance.currentStage);
 		values.Add("level", GameManager.instance.currentLevel);
-		AnalyticsSystem.Send(name, values);
+		AnalyticsSystem.Send("rateMenu_Cancel", values);
 		
 		GameManager.instance.SoundClick();
 		ani.SetInteger("state", 1);

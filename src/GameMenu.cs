@@ -137,11 +137,10 @@ public class GameMenu : Menu
 	
 	IEnumerator c_BT_SkipLevel()
 	{
-		string name = "booster_Used";
 		Dictionary<string, object> values = new Dictionary<string, object>();
 		values.Add("stage", GameManager.instance.currentStage);
 		values.Add("level", GameManager.instance.currentLevel);
-		AnalyticsSystem.Send(name, values);
+		AnalyticsSystem.Send("booster_Used", values);
 		
 		yield return new WaitForSeconds(3f);
 
@@ -163,8 +162,7 @@ public class GameMenu : Menu
 			(MenuManager.instance.winMenu as WinMenu).starPosition2.SetActive(true);
 		}
 		
-		int stars = 0;
-		(MenuManager.instance.winMenu as WinMenu).countOfStars = stars;
+		(MenuManager.instance.winMenu as WinMenu).countOfStars = 0;
 		
 		MenuManager.instance.winMenu.Show();
 		MenuManager.instance.gameMenu.Hide();

@@ -98,7 +98,6 @@ public class MainMenu : Menu
     public void BT_MoreGames ()
     {
         int count = 0;
-        int stars = 0;
 
         for (int i = 1; i <= 5; i++)
         {
@@ -106,13 +105,12 @@ public class MainMenu : Menu
                 count++;
         }
 
-        stars = Progress.TotalStars (count);
+        int stars = Progress.TotalStars (count);
 
-        string t = "moreGames";
         Dictionary<string, object> dict = new Dictionary<string, object>();
         dict.Add("stage", count);
         dict.Add("level", stars);
-        AnalyticsSystem.Send(t, dict);
+        AnalyticsSystem.Send("moreGames", dict);
 
         Application.OpenURL("market://search?q=pub:SOLROZO%20Games");
     }

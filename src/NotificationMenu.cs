@@ -21,11 +21,10 @@ public class NotificationMenu : Menu
         base.Show ();
         ManualUpdate ();
 
-        string t = "notification_Show";
         Dictionary<string, object> dict = new Dictionary<string, object> ();
         dict.Add ("stage", GameManager.instance.currentStage);
         dict.Add ("level", GameManager.instance.currentLevel);
-        AnalyticsSystem.Send (t, dict);
+        AnalyticsSystem.Send ("notification_Show", dict);
     }
 
     //==============================================================================
@@ -45,11 +44,10 @@ public class NotificationMenu : Menu
         BT_Close ();
         LocalNotification.instance.RegisterForNotif();
         
-        string t = "notification_Registered";
         Dictionary<string, object> dict = new Dictionary<string, object> ();
         dict.Add ("stage", GameManager.instance.currentStage);
         dict.Add ("level", GameManager.instance.currentLevel);
-        AnalyticsSystem.Send (t, dict);
+        AnalyticsSystem.Send ("notification_Registered", dict);
     }
 
     public void BT_Close ()

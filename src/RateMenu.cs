@@ -19,11 +19,10 @@ public class RateMenu : Menu
         base.Show ();
         ManualUpdate ();
         
-        string t = "rateMenu_Show";
         Dictionary<string, object> dict = new Dictionary<string, object> ();
         dict.Add ("stage", GameManager.instance.currentStage);
         dict.Add ("level", GameManager.instance.currentLevel);
-        AnalyticsSystem.Send (t, dict);
+        AnalyticsSystem.Send ("rateMenu_Show", dict);
     }
 
     //==============================================================================
@@ -44,19 +43,17 @@ public class RateMenu : Menu
 
         if (count > 3)
         {
-            string t = "rateMenu_Good";
             dict = new Dictionary<string, object> ();
             dict.Add ("stage", GameManager.instance.currentStage);
             dict.Add ("level", GameManager.instance.currentLevel);
-            AnalyticsSystem.Send (t, dict);
+            AnalyticsSystem.Send ("rateMenu_Good", dict);
         }
         else
         {
-            string t = "rateMenu_Bad";
             dict = new Dictionary<string, object> ();
             dict.Add ("stage", GameManager.instance.currentStage);
             dict.Add ("level", GameManager.instance.currentLevel);
-            AnalyticsSystem.Send (t, dict);
+            AnalyticsSystem.Send ("rateMenu_Bad", dict);
         }
 
         MenuManager.instance.feedbackMenu.Show ();
@@ -65,11 +62,10 @@ public class RateMenu : Menu
 
     public void BT_Close ()
     {
-        string t = "rateMenu_Close";
         Dictionary<string, object> dict = new Dictionary<string, object> ();
         dict.Add ("stage", GameManager.instance.currentStage);
         dict.Add ("level", GameManager.instance.currentLevel);
-        AnalyticsSystem.Send (t, dict);
+        AnalyticsSystem.Send ("rateMenu_Close", dict);
 
         Progress.RatedSkiped++;
         GameManager.instance.SoundClick ();

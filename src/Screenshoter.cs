@@ -35,10 +35,9 @@ public class Screenshoter : MonoBehaviour {
     /// </summary>
     IEnumerator Screenshot() {
 
-        for (int s = 4; s <= 5; s++)
+        for (int stage = 4; stage <= 5; stage++)
         {
             int countOfLevels = 0;
-            int stage = s;
             switch (stage)
             {
 

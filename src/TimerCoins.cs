@@ -75,8 +75,7 @@ public class TimerCoins : MonoBehaviour
     {
         get
         {
-            string formatedString = string.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
-            return formatedString;
+            return string.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
         }
     }
 

@@ -57,8 +57,7 @@ public class TimerVideo : MonoBehaviour
     {
         get
         {
-            var timerString = String.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
-            return timerString;
+            return String.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
         }
     }
 

@@ -53,8 +53,7 @@ public class TimerVideoTrick : MonoBehaviour
     {
         get
         {
-            var timerString = String.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
-            return timerString;
+            return String.Format("{0:D2}:{1:D2}:{2:D2}", currentTimer.Hours, currentTimer.Minutes, currentTimer.Seconds);
         }
     }
 

@@ -103,10 +103,7 @@ public class Universe : MonoBehaviour {
 
             MenuManager.instance.shutter.Hide();
 
-			string device;
-			device = "Level_"+GameManager.instance.currentStage + "_" + GameManager.instance.currentLevel;
-
-			AnalyticsSystem.Send(device, new System.Collections.Generic.Dictionary<string, object>{
+			AnalyticsSystem.Send("Level_"+GameManager.instance.currentStage + "_" + GameManager.instance.currentLevel, new System.Collections.Generic.Dictionary<string, object>{
 				{"stars", Progress.TotalStars(1)}});
 
 

@@ -208,37 +208,33 @@ public class WinMenu : Menu
         {
             if (GameManager.instance.currentLevel == 7)
             {
-                string analyticsKeyo = "tutorial_Complete";
                 parameters = new Dictionary<string, object>();
                 parameters.Add("energy", Progress.Energy);
-                AnalyticsSystem.Send(analyticsKeyo, parameters);
+                AnalyticsSystem.Send("tutorial_Complete", parameters);
             }
             if (GameManager.instance.currentLevel == 15)
             {
-                string analyticsKey = "stage1_Complete";
                 parameters = new Dictionary<string, object>();
                 parameters.Add("coins", Progress.Coins);
-                AnalyticsSystem.Send(analyticsKey, parameters);
+                AnalyticsSystem.Send("stage1_Complete", parameters);
             }
         }
         if (GameManager.instance.currentStage == 2)
         {
             if (GameManager.instance.currentLevel == 30)
             {
-                string analyticsKey = "stage2_Complete";
                 parameters = new Dictionary<string, object>();
                 parameters.Add("coins", Progress.Coins);
-                AnalyticsSystem.Send(analyticsKey, parameters);
+                AnalyticsSystem.Send("stage2_Complete", parameters);
             }
         }
         if (GameManager.instance.currentStage == 3)
         {
             if (GameManager.instance.currentLevel == 30)
             {
-                string analyticsKey = "stage3_Complete";
                 parameters = new Dictionary<string, object>();
                 parameters.Add("coins", Progress.Coins);
-                AnalyticsSystem.Send(analyticsKey, parameters);
+                AnalyticsSystem.Send("stage3_Complete", parameters);
             }
         }
 
@@ -246,10 +242,9 @@ public class WinMenu : Menu
         {
             if (GameManager.instance.currentLevel == 30)
             {
-                string analyticsKey = "stage4_Complete";
                 parameters = new Dictionary<string, object>();
                 parameters.Add("coins", Progress.Coins);
-                AnalyticsSystem.Send(analyticsKey, parameters);
+                AnalyticsSystem.Send("stage4_Complete", parameters);
             }
         }
 
@@ -257,10 +252,9 @@ public class WinMenu : Menu
         {
             if (GameManager.instance.currentLevel == 30)
             {
-                string analyticsKey = "stage5_Complete";
                 parameters = new Dictionary<string, object>();
                 parameters.Add("coins", Progress.Coins);
-                AnalyticsSystem.Send(analyticsKey, parameters);
+                AnalyticsSystem.Send("stage5_Complete", parameters);
             }
         }
     }
