@@ -30,7 +30,7 @@ public class CoinsAnimation : MonoBehaviour
 	
 	public void Reset()
 	{
-		float d = 0f;
+		float coinDelay = 0f;
 		
 		for (int i = 0; i < coins.Count; i ++)
 		{
@@ -41,8 +41,8 @@ public class CoinsAnimation : MonoBehaviour
 			{
 				coins[i].SetActive(true);
 				
-				d = d + 0.03f;
-				coins[i].GetComponent<Coin>().delay = d;
+				coinDelay = coinDelay + 0.03f;
+				coins[i].GetComponent<Coin>().delay = coinDelay;
 				
 				coins[i].GetComponent<Coin>().time = time;
 				

@@ -38,9 +38,9 @@ public class JumperChecker : MonoBehaviour {
 			rb.velocity = Vector2.zero;
 
 			float rad = (-Mathf.PI/180) * jumper.GetComponent<Rigidbody2D>().rotation;
-			float el2 = (powerOfJump * Mathf.Cos(rad));
-			float el1 = (powerOfJump * Mathf.Sin(rad));
-			rb.AddForceAtPosition(new Vector2(el1 ,el2), gameObject.transform.position);
+			float forceY = (powerOfJump * Mathf.Cos(rad));
+			float forceX = (powerOfJump * Mathf.Sin(rad));
+			rb.AddForceAtPosition(new Vector2(forceX ,forceY), gameObject.transform.position);
 		}
 	}
 

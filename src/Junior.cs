@@ -52,9 +52,9 @@ public class Junior : MonoBehaviour {
 			rb.velocity = Vector2.zero;
 			
 			float rad = (-Mathf.PI/180) * 0;
-			float el2 = (25 * Mathf.Cos(rad));
-			float el1 = (25 * Mathf.Sin(rad));
-			rb.AddForceAtPosition(new Vector2(el1 ,el2), gameObject.transform.position);
+			float forceY = (25 * Mathf.Cos(rad));
+			float forceX = (25 * Mathf.Sin(rad));
+			rb.AddForceAtPosition(new Vector2(forceX ,forceY), gameObject.transform.position);
 
 			animator.SetInteger ("state", -1);
 

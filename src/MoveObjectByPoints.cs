@@ -41,7 +41,7 @@ public class MoveObjectByPoints : MonoBehaviour {
 		}
 	}
 
-	void Foo()
+	void UpdateVelocity()
     {
         if (inPont)
         {
@@ -92,7 +92,7 @@ public class MoveObjectByPoints : MonoBehaviour {
 	{
 		if (points.Count > 0) {
 			
-			Foo ();
+			UpdateVelocity ();
 			
 			Vector2 pos = transform.position + velocity * Time.fixedDeltaTime;
 			Vector2 pos2 = new Vector2 (pos.x + 0.001f, pos.y + 0.001f);

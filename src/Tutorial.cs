@@ -27,11 +27,11 @@ public class Tutorial : MonoBehaviour
 		if(countOfSteps != 0)
 		{
 			countOfSteps--;
-			foreach (GameObject z in sprites)
+			foreach (GameObject sprite in sprites)
 			{
-				Color c = z.GetComponent<SpriteRenderer>().color;
+				Color c = sprite.GetComponent<SpriteRenderer>().color;
 				c.a -= 0.1f;
-				z.GetComponent<SpriteRenderer>().color = c;
+				sprite.GetComponent<SpriteRenderer>().color = c;
 			}
 			yield return new WaitForSeconds(0.05f);
 			StartCoroutine(Remove());

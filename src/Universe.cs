@@ -52,11 +52,11 @@ public class Universe : MonoBehaviour {
 		if(FindObjectOfType<CountOfPops>() != null)
 		{
 			isPopStar = true;
-			CountOfPops object1 = FindObjectOfType<CountOfPops>();
+			CountOfPops popsCounter = FindObjectOfType<CountOfPops>();
 
-			countOfPops = object1.countOfPop;
+			countOfPops = popsCounter.countOfPop;
 
-			object1.gameObject.SetActive(false);
+			popsCounter.gameObject.SetActive(false);
 		}else
 		{
 			isPopStar = false;
