@@ -46,8 +46,6 @@ public class Shutter : MonoBehaviour
 				logo.SetActive(false);
 		}
 
-		if(delay == 0f)
-			delay = 0f;
 		gameObject.SetActive(true);
 		screenFade.alpha = 0f;
 
@@ -61,9 +59,6 @@ public class Shutter : MonoBehaviour
 
 	public void Hide(float delay = 0f, Callback beforeComplete = null, float delayBeforeStart = 0f)
 	{
-		if(delayBeforeStart == 0f)
-			delayBeforeStart = 0f;
-
 		if(beforeComplete != null)
 			beforeComplete();
 
